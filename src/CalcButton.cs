@@ -9,14 +9,14 @@ public class CalcButton {
 	Texture tex;
 	string val;
 	
-	public CalcButton (int x, int y, string img, string val) {
+	public CalcButton (int x, int y, string img, string val = null) {
 		// Grid cell to pixels. Each cell is 34 px with a 1 px margin, so x = 2 gives 69.
 		box = new Rect (x*(WIDTH+2*MARGIN) + MARGIN, y*(HEIGHT+2*MARGIN) + MARGIN, WIDTH, HEIGHT);
 		tex = Resources.Load ("Calc/"+img) as Texture;
 		this.val = val;
 	}
 
-	public CalcButton (int x, int y, int vspan, string img, string val) {
+	public CalcButton (int x, int y, int vspan, string img, string val = null) {
 		// Values below 1 count as one cell.
 		vspan = vspan<1 ? 1 : vspan;
 		// The wider key also covers the 2 px gaps between cells. With vspan 2, the width is 66.
