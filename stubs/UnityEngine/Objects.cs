@@ -108,6 +108,8 @@ namespace UnityEngine
                 parentTransform?.children.Remove(this);
                 parentTransform = value;
                 value?.children.Add(this);
+                // A child of an asset is part of the asset.
+                if (value is not null && !value.gameObject.inScene && gameObject.inScene) Engine.Detach(gameObject);
                 position = p;
                 rotation = r;
                 Vector3 ps = value is null ? Vector3.one : value.lossyScale;
