@@ -12,13 +12,17 @@ static class Game
 {
     public static List<string> Log = new List<string>();
 
-    public static NewAndBetterGameManager Fresh(string scene = "MainMenu", string prefs = null, params (string key, int value)[] settings)
+    public static NewAndBetterGameManager Fresh(string scene = "MainMenu", string prefs = null, params (string key, object value)[] settings)
     {
         Log.Clear();
         Engine.Log = Log.Add;
         typeof(NewAndBetterGameManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         Host.Start(prefs, scene);
-        foreach (var (key, value) in settings) PlayerPrefs.SetInt(key, value);
+        foreach (var (key, value) in settings)
+        {
+            if (value is int i) PlayerPrefs.SetInt(key, i);
+            else PlayerPrefs.SetString(key, (string)value);
+        }
         Engine.Frame();
         return NewAndBetterGameManager.getGameManager();
     }
