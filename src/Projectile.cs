@@ -53,13 +53,13 @@ public class Projectile : MonoBehaviour {
 	void Update () {
 		// x grows linearly with the time since the path was set. At speed 5, after 2 s, x is 10.
 		float x = Calculatex();
-		float y = Calculatey(x);
+		// A Wolfram table ends at the right bound, so y is not read from it past that.
+		float y = x > upperX ? 0 : Calculatey(x);
 		
-		// Destroy takes effect at the end of the frame, so the position below is still set this
-		// frame.
 		if(outsideBounds(x, y)) {
 			Destroy(this.gameObject);
 			lm.SendMessage ("truffet", "fail");
+			return;
 		}
 		
 		float rot = CalculateRotation(x, y);

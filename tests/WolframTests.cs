@@ -30,4 +30,15 @@ public class WolframTests
         Game.Do("key return", "wait 0.04", "type 0", "key return", "wait 0.1");
         Assert.NotNull(Game.Find("spawn(Clone)/Projectile(Clone)"));
     }
+
+    [Fact]
+    public void AShotPastTheRightBoundIsAMissAtTheHighestSpeed()
+    {
+        Assert.NotNull(relay);
+        Game.Fresh("MainMenu", null, ("wolfram", 1), ("speed", 10)).reloadSettings();
+        Game.Do("press Play", "wait 0.02");
+        Game.Fire("x/3");
+        Assert.Equal("panelLose", Game.Outcome());
+        Assert.DoesNotContain(Game.Log, line => line.Contains("Exception"));
+    }
 }
