@@ -36,6 +36,7 @@ public class LevelTests
         Assert.Equal("Credits", Engine.sceneName);
         Game.Do("wait 6");
         Assert.Equal("MainMenu", Engine.sceneName);
+        Assert.DoesNotContain(Game.Log, line => !line.StartsWith("[scene"));
     }
 
     [Fact]
