@@ -160,13 +160,10 @@ namespace UnityEngine
             foreach (Object o in doomed.ToList())
             {
                 Kill(o);
-                if (o is GameObject g)
-                {
-                    scene.RemoveAll(x => x.destroyed);
-                    g.transform.parentTransform?.children.Remove(g.transform);
-                }
+                if (o is GameObject g) g.transform.parentTransform?.children.Remove(g.transform);
                 else if (o is Component c) c.gameObject.components.Remove(c);
             }
+            scene.RemoveAll(x => x.destroyed);
             doomed.Clear();
             if (nextScene != null) LoadNow(nextScene);
         }
