@@ -184,6 +184,7 @@ public partial class ConfigManager
         } else {
             StreamReader filereader = new StreamReader(File.OpenRead(path + levels));
             this.levels.LoadXml(filereader.ReadToEnd());
+            filereader.Close();
         }
     }
     

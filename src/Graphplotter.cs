@@ -54,19 +54,19 @@ public class Graphplotter : MonoBehaviour {
 		for (int i = height / 2; i < height; i = i + yScale) {
 			for (int j = 0; j < width; j++) {
 				// Lines are spaced yScale pixels apart, one per game unit.
-				graph.SetPixel (j,i,Grid.pickColor(i / yScale - height / 2));
+				graph.SetPixel (j,i,Grid.pickColor((i - height / 2) / yScale));
 			}
 		}
 		// negative y-axis
 		for (int i = height / 2 - yScale; i >= 0; i = i - yScale) {
 			for (int j = 0; j < width; j++) {
-				graph.SetPixel (j,i,Grid.pickColor(i / yScale - height / 2));
+				graph.SetPixel (j,i,Grid.pickColor((i - height / 2) / yScale));
 			}
 		}
 		// x-axis
 		for (int i = 0; i < width; i = i + yScale) {
 			for (int j = 0; j < height; j++) {
-				graph.SetPixel (i,j,Grid.pickColor(i));
+				graph.SetPixel (i,j,Grid.pickColor(i / yScale));
 			}
 		}
 

@@ -44,9 +44,9 @@ public class Grid : MonoBehaviour {
 		Vector3 pos = player.transform.position;
 		Vector3 scale = player.transform.localScale;
 		Vector3 rot = player.transform.rotation.eulerAngles;
-		// Applied to a point, rotation comes first, then scale, then translation. The grid
+		// Applied to a point, scale comes first, then rotation, then translation. The grid
 		// therefore follows the player's local frame.
-		lineTransformer = posmat (pos) * scalemat (scale) * rotmat (rot);
+		lineTransformer = posmat (pos) * rotmat (rot) * scalemat (scale);
 	}
 	
 	/*

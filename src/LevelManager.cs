@@ -131,7 +131,7 @@ public class LevelManager : MonoBehaviour {
 				//level won
 				panelWin.SetActive(true);
 				cont = true;
-				// Saving the next level index unlocks it.
+				// Saving the next level index makes Play in the main menu start there.
 				PlayerPrefs.SetInt("level", gm.getCurrentLevel()+1);
 				
 				starAnchor.SendMessage("activateStars", null);

@@ -64,7 +64,7 @@ public class NewAndBetterGameManager {
 		// With no saved key the string is empty, poeng[0] is empty, and every score stays 0.
 		string[] poeng = PlayerPrefs.GetString ("poeng").Split (new char[] { ',' });
 		if (poeng [0] != string.Empty) {
-			for (int i = 0; i < poeng.Length && i < tidligere.Length && !poeng [0].Equals (string.Empty); i++) {
+			for (int i = 0; i < poeng.Length && i < tidligere.Length && !poeng [i].Equals (string.Empty); i++) {
 				tidligere [i] = int.Parse (poeng [i]);
 			}
 		}

@@ -91,7 +91,7 @@ public class Wolfram : MonoBehaviour {
 		// The image address and the plot address are handed back in the reverse order of their
 		// names: url gets the Plot pod image and plot gets the Input pod image.
 		if (!string.IsNullOrEmpty(www.error) || !parseXml(www.text, out query, out url, out plot)) {
-			Debug.Log(www.error);
+			Debug.Log(www.error ?? "Failed to parse the query from xml");
 			yield break;
 		}
 		
@@ -139,8 +139,8 @@ public class Wolfram : MonoBehaviour {
 		yield return www;
 		if (!string.IsNullOrEmpty(www.error)) {
 			Debug.Log(www.error);
-			// The manager gets wolframRage on both a network failure and a parse failure, but a
-			// missing success attribute or a bad document throws instead.
+			// The manager gets wolframRage on a network failure, a failed query and a document
+			// that is not a queryresult.
 			lm.SendMessage("wolframRage");
 			yield break;
 		}
@@ -197,10 +197,10 @@ public class Wolfram : MonoBehaviour {
 		plotUrl = query = imgUrl = null;
 		XmlDocument doc = new XmlDocument();
 		doc.XmlResolver = null;
-		doc.LoadXml(xml);
+		try{ doc.LoadXml(xml); }catch(XmlException){ return false; }
 		XmlNode myNode = doc.FirstChild;
-		XmlNode child = myNode.SelectSingleNode("/queryresult");
-		if(child.Attributes.GetNamedItem("success").InnerText != "true")
+		XmlNode child = myNode.SelectSingleNode("/queryresult[@success='true']");
+		if(child == null)
 			return false;
 		
 		XmlNodeList pods = myNode.SelectNodes("/queryresult/pod");
@@ -237,10 +237,10 @@ public class Wolfram : MonoBehaviour {
 		
 		XmlDocument doc = new XmlDocument();
 		doc.XmlResolver = null;
-		doc.LoadXml(xml);
+		try{ doc.LoadXml(xml); }catch(XmlException){ return false; }
 		XmlNode myNode = doc.FirstChild;
-		XmlNode child = myNode.SelectSingleNode("/queryresult");
-		if(child.Attributes.GetNamedItem("success").InnerText != "true")
+		XmlNode child = myNode.SelectSingleNode("/queryresult[@success='true']");
+		if(child == null)
 			return false;
 		
 		XmlNodeList pods = myNode.SelectNodes("/queryresult/pod");

@@ -5,6 +5,7 @@ using System.Text.RegularExpressions;
 using System.Xml;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Does the same job as Wolfram but uses a blocking WebClient, so each download stalls the frame
@@ -118,15 +119,14 @@ public class Wolfram_WebClient : MonoBehaviour {
 	 */	
 	IEnumerator getTable(string fn){
 		string xml = string.Empty;
-		// Concatenating the float uses the current culture, so under a comma-decimal locale the
-		// step is written as "0,15" inside the table expression.
+		// The step is written with a "." whatever the device culture is.
 		float dx = 0.15f;
 		// Unlike Wolfram, commas in fn are kept as they are here.
 		if(string.IsNullOrEmpty(fn)){
 			fn = "0";
 		}
 		string url = string.Format("http://api.wolframalpha.com/v2/query?appid={0}&input={1}&format=image,plaintext&includepodid=Input&includepodid=Result",
-			appid, WWW.EscapeURL("table["+fn+",{x,"+lowerx+","+upperx+","+dx+"}]"));
+			appid, WWW.EscapeURL("table["+fn+",{x,"+lowerx+","+upperx+","+dx.ToString(CultureInfo.InvariantCulture)+"}]"));
 		try{
 			xml = client.DownloadString(unSandbox(url));
 		}catch(Exception e){
@@ -223,10 +223,10 @@ public class Wolfram_WebClient : MonoBehaviour {
 		
 		XmlDocument doc = new XmlDocument();
 		doc.XmlResolver = null;
-		doc.LoadXml(xml);
+		try{ doc.LoadXml(xml); }catch(XmlException){ return false; }
 		XmlNode myNode = doc.FirstChild;
-		XmlNode child = myNode.SelectSingleNode("/queryresult");
-		if(child.Attributes.GetNamedItem("success").InnerText != "true")
+		XmlNode child = myNode.SelectSingleNode("/queryresult[@success='true']");
+		if(child == null)
 			return false;
 		
 		XmlNodeList pods = myNode.SelectNodes("/queryresult/pod");
@@ -235,13 +235,12 @@ public class Wolfram_WebClient : MonoBehaviour {
 			case "Result":
 				child = pod.SelectSingleNode("subpod/plaintext");
 				if(child != null) {
-					// Every number is captured, including numbers inside terms containing x, so
-					// entries do not line up one to one with x steps. The parse uses the current
-					// culture, and a failed parse throws.
-					for(Match wmatch = Regex.Match(child.InnerText, "-?\\d+(\\.\\d*)?"); 
+					// As in Wolfram, a term containing x is stored as 0, which keeps the entries in
+					// line with the x steps, and numbers are read with a "." decimal mark.
+					for(Match wmatch = Regex.Match(child.InnerText, @"([^ ]+?x[^,]+?|(-?\d+(\.\d*)?))(?=(,|}))"); 
 					    wmatch.Success;
 					    wmatch = wmatch.NextMatch())
-						table.Add(float.Parse(wmatch.Value));
+						table.Add(float.TryParse(wmatch.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out float value) ? value : 0);
 				}
 				break;
 			}

@@ -33,6 +33,7 @@ public class ParserTests
     [InlineData("-2*-3", 0, 6)]
     [InlineData("(2+3)*4", 0, 20)]
     [InlineData("xmod4+7 mod 3*2", 6, 4)]
+    [InlineData("(-7) mod (-3)", 0, -1)]
     [InlineData("1E-05*1E+05 + .5", 0, 1.5)]
     public void PrecedenceAndUnaryMinus(string f, double x, double expected) => Assert.Equal(expected, Eval(f, x), 9);
 
