@@ -101,9 +101,9 @@ public class Grid : MonoBehaviour {
 	//Calculates a transformation matrix for a rotation.
 	public static Matrix4x4 rotmat (Vector3 rot) {
 		//Calculates a rotation matrix around the x,y and z axes.
-		rot.x = rot.x * (float)Mathf.PI / 180;
-		rot.y = rot.y * (float)Mathf.PI / 180;
-		rot.z = rot.z * (float)Mathf.PI / 180;
+		rot.x = rot.x * Mathf.PI / 180;
+		rot.y = rot.y * Mathf.PI / 180;
+		rot.z = rot.z * Mathf.PI / 180;
 		Matrix4x4 rotMat = identity ();
 		Matrix4x4 rotY = identity ();
 		Matrix4x4 rotZ = identity ();

@@ -286,7 +286,7 @@ public class Hotseat : MonoBehaviour {
 			calculator.SendMessage("Draw");
 			
 			//draw x
-			if ((bool) entextur && !hideC) {
+			if (entextur && !hideC) {
 				GUI.DrawTexture (new Rect (Screen.width/2, 10, Screen.width/2.5f, Screen.height/3), entextur);
 			}
 		}

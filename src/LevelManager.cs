@@ -272,7 +272,7 @@ public class LevelManager : MonoBehaviour {
 				panelHint.SetActive(false);
 			}
 		} else if (!shot) {
-			if ((bool) entextur && !hideC) {
+			if (entextur && !hideC) {
 				GUI.DrawTexture (new Rect (Screen.width/2, 10, Screen.width/2.5f, Screen.height/3), entextur);
 			}
 			

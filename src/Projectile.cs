@@ -165,7 +165,7 @@ public class Projectile : MonoBehaviour {
 			vars.Add ('x', (x + dx));
 			dy = (float)exp.evaluate(vars) - y;
 		} 
-		return Mathf.Atan(dy/dx) * 180 / (float)Mathf.PI;
+		return Mathf.Atan(dy/dx) * 180 / Mathf.PI;
 	}
 	
 	//Set explosion for impact.

@@ -66,7 +66,7 @@ public class StarAnchorScript : MonoBehaviour {
 				} else {
 					// On a missing fragment the loop jumps to the next group. With index 7
 					// missing, i becomes 9, and the loop increment moves it to 10.
-					i = (int)(i / 5 + 1) * 5;
+					i = (i / 5 + 1) * 5;
 					i--; //Fordi vi har inkrementator i for-loopen, mens vi setter i til (i/5+1)*5.
 				}
 			}
