@@ -20,7 +20,7 @@ public class CalcButton {
 		// Values below 1 count as one cell.
 		vspan = vspan<1 ? 1 : vspan;
 		// The wider key also covers the 2 px gaps between cells. With vspan 2, the width is 66.
-		box = new Rect (x*(WIDTH+2*MARGIN) + MARGIN, y*(HEIGHT+2*MARGIN) + MARGIN, WIDTH*vspan+2*(vspan-1), HEIGHT);
+		box = new Rect (x*(WIDTH+2*MARGIN) + MARGIN, y*(HEIGHT+2*MARGIN) + MARGIN, WIDTH*vspan+2*MARGIN*(vspan-1), HEIGHT);
 		tex = Resources.Load ("Calc/"+img) as Texture;
 		this.val = val;
 	}
