@@ -59,10 +59,9 @@ public class SettingsScript : MonoBehaviour {
 			radiansObject.SendMessage("startCheck", false);
 		}
 		
-		double logg=gm.getLogbase();
 		// Only a base of exactly 2 after truncation counts as off; any other value, 10 included,
 		// checks the log10 toggle.
-		int logbasez =(int) logg;
+		int logbasez =(int) gm.getLogbase();
 		
 		if(logbasez==2){
 			logbase=false;
