@@ -17,8 +17,8 @@ public class ButtonClickScript : MonoBehaviour {
 			realLevel = gm.levelsInThemes()[gm.getThemeForScreen()][levelnr-1];
 			// Level 0 is always open, which also keeps it out of the division below.
 			if(realLevel == 0) {
-				UISprite spriteRed = gameObject.transform.FindChild("Background").gameObject.GetComponent<UISprite>();
-				spriteRed.color =Color.green;
+				UISprite background = gameObject.transform.FindChild("Background").gameObject.GetComponent<UISprite>();
+				background.color =Color.green;
 				
 				UIButton button = gameObject.GetComponent<UIButton>();
 				button.hover = Color.green;
@@ -26,8 +26,8 @@ public class ButtonClickScript : MonoBehaviour {
 				button.defaultColor = Color.green;
 			}
 			else if(gm.getScore() / realLevel < 2) {
-				UISprite spriteRed = gameObject.transform.FindChild("Background").gameObject.GetComponent<UISprite>();
-				spriteRed.color = Color.red;
+				UISprite background = gameObject.transform.FindChild("Background").gameObject.GetComponent<UISprite>();
+				background.color = Color.red;
 
 				
 				// Without a collider the locked button cannot be clicked.
@@ -36,8 +36,8 @@ public class ButtonClickScript : MonoBehaviour {
 				laabel.text = "Need " +(realLevel*2-gm.getScore())+ " points";
 			}
 			else {
-				UISprite spriteRed = gameObject.transform.FindChild("Background").gameObject.GetComponent<UISprite>();
-				spriteRed.color =Color.green;
+				UISprite background = gameObject.transform.FindChild("Background").gameObject.GetComponent<UISprite>();
+				background.color =Color.green;
 				
 				UIButton button = gameObject.GetComponent<UIButton>();
 				button.hover = Color.green;

@@ -45,10 +45,10 @@ public class CreateThemeButtonsScript : MonoBehaviour {
 			// Needs sprites named Theme0, Theme1 and so on for every theme with a button.
 			hoveredSprite.spriteName = "Theme" + i;
 			
-			UIImageButton km = button.gameObject.GetComponent<UIImageButton>();
-			km.hoverSprite = "Theme" + i;
-			km.normalSprite = "Theme" + i;
-			km.pressedSprite = "Theme" + i;
+			UIImageButton imageButton = button.gameObject.GetComponent<UIImageButton>();
+			imageButton.hoverSprite = "Theme" + i;
+			imageButton.normalSprite = "Theme" + i;
+			imageButton.pressedSprite = "Theme" + i;
 			
 			BoxCollider boxc = button.gameObject.GetComponent<BoxCollider>();
 			

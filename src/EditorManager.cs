@@ -314,16 +314,16 @@ public class EditorManager : MonoBehaviour {
 		// requested x. 'x' is the only variable given.
 		exp = ExpressionParser.parse(s);
 		
-		Dictionary<char,double> temp=new Dictionary<char,double>();
-		temp.Add('x',0);
+		Dictionary<char,double> vars=new Dictionary<char,double>();
+		vars.Add('x',0);
 		
 		
-		string s1=string.Empty+exp.evaluate(temp);
+		string s1=string.Empty+exp.evaluate(vars);
 				
 		exp = new Addition(exp, new Subtraction(ExpressionParser.parse(s1)));
-		temp['x']=x;
+		vars['x']=x;
 		
-		return (float)exp.evaluate(temp);
+		return (float)exp.evaluate(vars);
 	}
 	
 	// metode som plasserer alt og lager en random lovlig bane.

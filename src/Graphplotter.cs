@@ -16,12 +16,12 @@ public class Graphplotter : MonoBehaviour {
 		Texture2D graph = new Texture2D (width, height);
 		double gameWidth;
 
-		GameObject target = GameObject.Find("Cannon(Clone)");
+		GameObject cannon = GameObject.Find("Cannon(Clone)");
 		Dictionary<char, double> vars = new Dictionary<char, double> ();
 		vars.Add ('x',0);
 		// Shifts the curve so it passes through zero at x = 0, as f(x) - f(0).
 		expression = new Addition (expression, new Subtraction(new Number(expression.evaluate(vars) + "")));
-		if (target == null) {
+		if (cannon == null) {
 			GameObject Cannon1 = GameObject.Find("Cannon1(Clone)");
 			GameObject Cannon2 = GameObject.Find("Cannon2(Clone)");
 			// One texture width spans the horizontal distance between the two cannons, or between
@@ -29,7 +29,7 @@ public class Graphplotter : MonoBehaviour {
 			gameWidth = Mathf.Abs(Cannon1.transform.position.x - Cannon2.transform.position.x);
 		} else {
 			GameObject Target = GameObject.Find("Target(Clone)");
-			gameWidth = Mathf.Abs(Target.transform.position.x - target.transform.position.x);
+			gameWidth = Mathf.Abs(Target.transform.position.x - cannon.transform.position.x);
 		}
 		GameObject GM = GameObject.FindGameObjectWithTag ("GameManager");
 		

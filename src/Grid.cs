@@ -104,14 +104,14 @@ public class Grid : MonoBehaviour {
 		rot.x = rot.x * Mathf.PI / 180;
 		rot.y = rot.y * Mathf.PI / 180;
 		rot.z = rot.z * Mathf.PI / 180;
-		Matrix4x4 rotMat = identity ();
+		Matrix4x4 rotX = identity ();
 		Matrix4x4 rotY = identity ();
 		Matrix4x4 rotZ = identity ();
 
-		rotMat [1, 1] = Mathf.Cos (rot.x);
-		rotMat [2, 2] = Mathf.Cos (rot.x);
-		rotMat [2, 1] = Mathf.Sin (rot.x);
-		rotMat [1, 2] = -Mathf.Sin (rot.x);
+		rotX [1, 1] = Mathf.Cos (rot.x);
+		rotX [2, 2] = Mathf.Cos (rot.x);
+		rotX [2, 1] = Mathf.Sin (rot.x);
+		rotX [1, 2] = -Mathf.Sin (rot.x);
 
 		rotY [0, 0] = Mathf.Cos (rot.y);
 		rotY [2, 2] = Mathf.Cos (rot.y);
@@ -123,7 +123,7 @@ public class Grid : MonoBehaviour {
 		rotZ [1, 0] = Mathf.Sin (rot.z);
 		rotZ [0, 1] = -Mathf.Sin (rot.z);
 		// Y * X * Z applies Z first, then X, then Y, which matches Unity's Euler order.
-		return rotY * rotMat * rotZ;
+		return rotY * rotX * rotZ;
 	}
 	
 	//Calculates a transformation matrix for identity.

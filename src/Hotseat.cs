@@ -396,7 +396,7 @@ public class Hotseat : MonoBehaviour {
 		c.Add ("cannonrot", "0 0 0,0 180 0,");
 		
 		//create random obsticles
-		string real = string.Empty;
+		string obstacles = string.Empty;
 		// Random.Range with ints excludes the upper end, so this gives 5 to 19 obstacles.
 		int amountofobstacles = UnityEngine.Random.Range (5, 20);
 		for (int i = 0; i < amountofobstacles; i++) {
@@ -408,10 +408,10 @@ public class Hotseat : MonoBehaviour {
 			if (x < 3 && y < 2 && y > -2) {
 				i--;
 			} else {
-				real += x + " " + y + " 0,";
+				obstacles += x + " " + y + " 0,";
 			}
 		}
-		c.Add ("stars", real);
+		c.Add ("stars", obstacles);
 		
 		return c;
 	}

@@ -52,8 +52,8 @@ public class StarAnchorScript : MonoBehaviour {
 			for (int i = 0; i < faatilstedkommer.Length; i++) {
 				faatilstedkommer[i] = false;
 			}
-			foreach (GameObject star in starfragments) {					//First loop looks at all 
-				FragmentScript fs = star.GetComponent<FragmentScript>();	//starfragments and saves the number
+			foreach (GameObject fragment in starfragments) {					//First loop looks at all 
+				FragmentScript fs = fragment.GetComponent<FragmentScript>();	//starfragments and saves the number
 				// A fragment's number must be below that slot count.
 				faatilstedkommer[fs.getNumber()] = true;					//number in an indexer.
 			}

@@ -15,9 +15,9 @@ public class Test
 	/// </summary>
 	public static void Main(string[] args)
 	{
-        Expression t = ExpressionParser.parse(Console.ReadLine());
-        Dictionary<Char, double> abc = new Dictionary<char, double>();
-        abc.Add('x', Double.Parse(Console.ReadLine()));
-        Console.Write(t.evaluate(abc));
+        Expression exp = ExpressionParser.parse(Console.ReadLine());
+        Dictionary<Char, double> vars = new Dictionary<char, double>();
+        vars.Add('x', Double.Parse(Console.ReadLine()));
+        Console.Write(exp.evaluate(vars));
     }
 }

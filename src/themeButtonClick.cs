@@ -30,13 +30,13 @@ public class themeButtonClick : MonoBehaviour {
 	void onClick(){	
 		// Requires a child named themeName holding a UILabel, otherwise the lookup throws before
 		// any theme is set.
-		UILabel temp = gameObject.transform.FindChild("themeName").gameObject.GetComponent<UILabel>();
+		UILabel themeLabel = gameObject.transform.FindChild("themeName").gameObject.GetComponent<UILabel>();
 		string[] themeNames = gm.getThemeNames();
 		int themenum = 0;
 		// With no match, themenum stays 0 and the first theme opens; with duplicate names, the
 		// last match is used.
 		for(int i = 0; i < themeNames.Length; i++){
-			if(temp.text.Equals(themeNames[i])){
+			if(themeLabel.text.Equals(themeNames[i])){
 				themenum = i;//set the theme number = i
 			}
 		}
