@@ -9,11 +9,11 @@ public class ButtonClickScript : MonoBehaviour {
 	void Start () {
 		gm = NewAndBetterGameManager.getGameManager ();
 		
-		UILabel laabel = gameObject.transform.FindChild ("Label").gameObject.GetComponent<UILabel> ();
+		UILabel label = gameObject.transform.FindChild ("Label").gameObject.GetComponent<UILabel> ();
 		if (!gameObject.name.Equals("Menu") && !gameObject.name.Equals("Back")) {
 			// Labels read "Level N", so Substring(6) gives N. For example, "Level 3" maps to index
 			// 2.
-			int levelnr = int.Parse( laabel.text.Substring(6));
+			int levelnr = int.Parse( label.text.Substring(6));
 			realLevel = gm.levelsInThemes()[gm.getThemeForScreen()][levelnr-1];
 			// Level 0 is always open, which also keeps it out of the division below.
 			if(realLevel == 0) {
@@ -32,8 +32,8 @@ public class ButtonClickScript : MonoBehaviour {
 				
 				// Without a collider the locked button cannot be clicked.
 				this.collider.enabled = false;
-				laabel = gameObject.transform.FindChild ("PoengLabel").gameObject.GetComponent<UILabel> ();
-				laabel.text = "Need " +(realLevel*2-gm.getScore())+ " points";
+				label = gameObject.transform.FindChild ("PoengLabel").gameObject.GetComponent<UILabel> ();
+				label.text = "Need " +(realLevel*2-gm.getScore())+ " points";
 			}
 			else {
 				UISprite background = gameObject.transform.FindChild("Background").gameObject.GetComponent<UISprite>();

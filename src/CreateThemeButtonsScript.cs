@@ -32,18 +32,18 @@ public class CreateThemeButtonsScript : MonoBehaviour {
 		
 			
 			
-			UILabel laabel = button.gameObject.transform.FindChild ("themeName").gameObject.GetComponent<UILabel> ();
-			laabel.text = themenames[i];
+			UILabel label = button.gameObject.transform.FindChild ("themeName").gameObject.GetComponent<UILabel> ();
+			label.text = themenames[i];
 			
-			laabel = button.gameObject.transform.FindChild ("themeScore").gameObject.GetComponent<UILabel> ();
+			label = button.gameObject.transform.FindChild ("themeScore").gameObject.GetComponent<UILabel> ();
 			int levelsInTheme = gm.levelsInThemes()[i].Length;
 			int score = gm.getScoreForTheme(i);
 			// Each level is worth at most 3 points. A theme with 8 levels shows "score/24".
-			laabel.text = score + "/"  + levelsInTheme * 3;
+			label.text = score + "/"  + levelsInTheme * 3;
 			
-			UISprite hoveredSprite = button.gameObject.transform.FindChild("Background").gameObject.GetComponent<UISprite>();
+			UISprite background = button.gameObject.transform.FindChild("Background").gameObject.GetComponent<UISprite>();
 			// Needs sprites named Theme0, Theme1 and so on for every theme with a button.
-			hoveredSprite.spriteName = "Theme" + i;
+			background.spriteName = "Theme" + i;
 			
 			UIImageButton imageButton = button.gameObject.GetComponent<UIImageButton>();
 			imageButton.hoverSprite = "Theme" + i;
