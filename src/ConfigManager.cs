@@ -73,7 +73,7 @@ public partial class ConfigManager
             // A stored 0 selects base e (natural logarithm); any other value keeps 10.
             if (PlayerPrefs.GetInt("logbase") == 0)
             {
-                logbase = Mathf.E;
+                logbase = 2.7182817f;
             }
         }
         else

@@ -149,7 +149,7 @@ public class ExpressionParser
             case "acos": return new ArcCosinus(a, radians);
             case "atan": return new ArcTangent(a, radians);
             case "sin": return new Sinus(a, radians);
-            case "cos": return new Sinus(new Addition(a, radians ? new Multiplication(new Pi(), new Number("0.5")) : new Number("90")), radians);
+            case "cos": return new Sinus(new Addition(a, radians ? new Multiplication(new Pi(), new Number("0.5")) : (Expression)new Number("90")), radians);
             case "tan": return new Tangent(a, radians);
             case "sqrt": return new Root(a, new Number("2"));
             case "abs": return new Root(new Power(a, new Number("2")), new Number("2"));

@@ -129,7 +129,6 @@ namespace UnityEngine
     public static class Mathf
     {
         public const float PI = MathF.PI;
-        public const float E = MathF.E;
         public const float Deg2Rad = MathF.PI / 180;
         public const float Rad2Deg = 180 / MathF.PI;
         public static float Abs(float f) => MathF.Abs(f);
